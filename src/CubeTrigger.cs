@@ -18,7 +18,7 @@ public GameObject ScoreBall;
     public GameObject Flash;
 public GameObject PointsGameObject;
 public GameObject Points2xGameObject;
-public LauncherScheduler LauncherScheduler1;
+public GameHandler LauncherScheduler1;
 public int scoreMultiplier;
 public GameObject camera;
 public int frostEnabled;

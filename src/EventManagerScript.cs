@@ -53,7 +53,7 @@ public class EventManagerScript : MonoBehaviour {
 	
 	public GameObject ObjectHandler;
 	
-	public LauncherScheduler LauncherScheduler1;
+	public GameHandler LauncherScheduler1;
 	
 	public GameObject trailGameObjectForTutorial;
 	public static bool isTutorialActive; 
@@ -123,6 +123,8 @@ public class EventManagerScript : MonoBehaviour {
 			// frame.
 			timeToDisplay = maxTimeInLevel ;
 			startTime = (int)Time.time;
+			// The player's first press ends the tutorial.
+			if(Input.GetMouseButtonDown(0)) isTutorialActive = false;
 		}else{
 			// Whole seconds left, using scaled time, so seconds spent at timeScale 0 do not count
 			// down. With startTime 10 and Time.time 25.7 this gives 60 - 15 = 45.
@@ -498,6 +500,7 @@ public class EventManagerScript : MonoBehaviour {
 			
 		else if(!state) {
 			isPaused = false;
+			MouseTrailActive(true);
 			Time.timeScale = 1 ;
 			if(gameObject.GetComponent<AudioSource>())
 			{

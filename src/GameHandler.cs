@@ -24,6 +24,7 @@ public class GameHandler : MonoBehaviour {
 		for(int i=0; i<=Launcher.Length-1; i++)
 		{
 			Launcher[i].timeInterval = Launcher[i].maxTimeInterval;
+			StartCoroutine(ThrowballWithDelay(i));
 		}
 	}
 
