@@ -22,7 +22,17 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Start(args.Length > 0 ? int.Parse(args[0]) : 0);
-		for (string line; (line = Console.ReadLine()) != null;) Command(line);
+		for (string line; (line = Console.ReadLine()) != null;)
+		{
+			try
+			{
+				Command(line);
+			}
+			catch (Exception e) when (e is KeyNotFoundException || e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("bad command: " + line);
+			}
+		}
 	}
 
 	public static void Start(int seed)
