@@ -108,15 +108,15 @@ void Update () {
 			TwoXHitCount++;
 		}
 		
-			// These checks see the score before this hit changes it, and they need an exact match.
-			// A jump past 50, 100 or 150, for example by 2 under the doubled score, never reports.
-			if(score == 100 ){
+			// These checks see the score before this hit changes it. Like the threshold checks below,
+			// they report again on every later hit, so a jump past 50, 100 or 150 still reports.
+			if(score >= 100 ){
 				GCManagerScriptGameObject.GetComponent<GCManagerScript>().ReportAchievementAndShowBanner("FootballNinja");
 					}
-			if(score == 50 ){
+			if(score >= 50 ){
 				GCManagerScriptGameObject.GetComponent<GCManagerScript>().ReportAchievementAndShowBanner("FootballNinjaJunior");
 					}
-			if(score == 150 ){
+			if(score >= 150 ){
 				GCManagerScriptGameObject.GetComponent<GCManagerScript>().ReportAchievementAndShowBanner("UltimateFootballNinja");
 					}
 			if(hitCount == 100 ){
@@ -371,6 +371,7 @@ void Update () {
 				DirectionalLight.GetComponent<Light>().intensity = 0.5f;
 				
 				Destroy(instance2);
+				PowerUp_2XActive = false;
 				
 		Points2xGameObject.GetComponent<UIPlayTween>().tweenGroup = 1;
 		Points2xGameObject.GetComponent<UIPlayTween>().Play(true);

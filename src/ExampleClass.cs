@@ -15,7 +15,7 @@ public class ExampleClass : MonoBehaviour
 
 	void LaunchProjectile() 
 	{
-		Ray screenPoint = mainCam.ViewportPointToRay(Input.mousePosition);
+		Ray screenPoint = mainCam.ScreenPointToRay(Input.mousePosition);
 		Rigidbody clone;
 		clone = Instantiate(projectile) as Rigidbody;
 		clone.velocity = screenPoint.direction;

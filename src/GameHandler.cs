@@ -12,9 +12,12 @@ public class GameHandler : MonoBehaviour {
 	public Transform cameraTransform;
 	public GameObject targetGameObject;
 	public float destroyInSeconds = 5.0f;
+	// The running step of each launcher's burst, so that ending one burst leaves the others.
+	Coroutine[] burst;
 
 	void Start () 
 	{
+		burst = new Coroutine[Launcher.Length];
 		// Launchers 2 and 4 throw at their maxTimeInterval pace for 5 and 10 seconds, so Launcher
 		// needs at least five entries.
 		StartCoroutine(ThroughBallDuration(2, 5f));
@@ -30,9 +33,9 @@ public class GameHandler : MonoBehaviour {
 
 	IEnumerator ThroughBallDuration(int i, float _duration)
 	{
-		StartCoroutine("Throwball1", i);
+		burst[i] = StartCoroutine("Throwball1", i);
 		yield return new WaitForSeconds(_duration);
-		StopCoroutine("Throwball1");
+		StopCoroutine(burst[i]);
 	}
 
 	IEnumerator ThrowballWithDelay (int _j) 
@@ -75,7 +78,7 @@ public class GameHandler : MonoBehaviour {
 			Destroy(instance1, destroyInSeconds);
 		}
 		yield return new WaitForSeconds(Launcher[_i].maxTimeInterval);
-		StartCoroutine("Throwball1", _i);
+		burst[_i] = StartCoroutine("Throwball1", _i);
 		j = -j;
 	}
 

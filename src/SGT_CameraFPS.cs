@@ -97,7 +97,7 @@ public class SGT_CameraFPS : SGT_MonoBehaviour
 			blackStyle.normal = new GUIStyleState();
 		}
 		
-		if (blackStyle.normal.textColor != Color.white)
+		if (blackStyle.normal.textColor != Color.black)
 		{
 			blackStyle.normal.textColor = Color.black;
 		}

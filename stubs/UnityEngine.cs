@@ -161,8 +161,8 @@ namespace UnityEngine
 		internal List<Engine.Routine> repeats = new List<Engine.Routine>();
 
 		public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine, null);
-		public void StartCoroutine(string methodName, object value) => Engine.Run(this, (IEnumerator)Engine.Send(this, methodName, value), methodName);
-		public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.name == methodName);
+		public Coroutine StartCoroutine(string methodName, object value) => Engine.Run(this, (IEnumerator)Engine.Send(this, methodName, value), methodName);
+		public void StopCoroutine(Coroutine routine) => routines.RemoveAll(r => r == routine);
 		public void StopAllCoroutines() => routines.Clear();
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
@@ -176,9 +176,13 @@ namespace UnityEngine
 		}
 	}
 
+	public class Coroutine
+	{
+	}
+
 	public static class Engine
 	{
-		internal class Routine
+		internal class Routine : Coroutine
 		{
 			public IEnumerator it;
 			public string name;
@@ -351,11 +355,12 @@ namespace UnityEngine
 				Debug.Log("SendMessage " + name + " has no receiver on " + g.name);
 		}
 
-		internal static void Run(MonoBehaviour b, IEnumerator it, string name)
+		internal static Routine Run(MonoBehaviour b, IEnumerator it, string name)
 		{
 			Routine r = new Routine { it = it, name = name };
 			b.routines.Add(r);
 			Advance(b, r);
+			return r;
 		}
 
 		static void Advance(MonoBehaviour b, Routine r)

@@ -33,8 +33,8 @@ namespace UnityEngine
 			return transform.position + new Vector3((p.x - Screen.width / 2f) * k, (p.y - Screen.height / 2f) * k, p.z);
 		}
 
-		public Ray ViewportPointToRay(Vector3 p) => new Ray(transform.position,
-			new Vector3((p.x - 0.5f) * 2 * HalfHeight * Screen.width / Screen.height, (p.y - 0.5f) * 2 * HalfHeight, 1).normalized);
+		public Ray ScreenPointToRay(Vector3 p) =>
+			new Ray(transform.position, (ScreenToWorldPoint(new Vector3(p.x, p.y, 1)) - transform.position).normalized);
 	}
 
 	public class Light : Behaviour

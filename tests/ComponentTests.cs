@@ -106,7 +106,7 @@ public class ComponentTests
 		ExampleClass launcher = cam.AddComponent<ExampleClass>();
 		launcher.mainCam = cam.AddComponent<Camera>();
 		launcher.projectile = Ball("shot", new Vector3()).rigidbody;
-		Input.mousePosition = new Vector3(0.75f, 0.25f);
+		Input.mousePosition = new Vector3(600, 150);
 		int Shots() => Engine.scene.Count(g => g.name == "shot(Clone)");
 		Run(1.9f);
 		Assert.Equal(0, Shots());
@@ -114,8 +114,15 @@ public class ComponentTests
 		Assert.Equal(1, Shots());
 		Run(0.3f);
 		Assert.Equal(2, Shots());
-		Vector3 direction = launcher.mainCam.ViewportPointToRay(Input.mousePosition).direction;
-		Assert.All(Engine.scene.Where(g => g.name == "shot(Clone)"), g => Assert.Equal(direction, g.rigidbody.velocity));
+		// A quarter of the 800 x 600 screen right of and below the centre, under a 60 degree field of view.
+		float half = MathF.Tan(MathF.PI / 6);
+		Assert.All(Engine.scene.Where(g => g.name == "shot(Clone)"), g =>
+		{
+			Vector3 v = g.rigidbody.velocity;
+			Assert.Equal(half * 2 / 3, v.x / v.z, 3);
+			Assert.Equal(-half / 2, v.y / v.z, 3);
+			Assert.Equal(1, v.magnitude, 3);
+		});
 	}
 
 	[Fact]

@@ -69,8 +69,20 @@ public class GameTests
 	[Fact]
 	public void LaunchersKeepThrowingOnAShorteningInterval()
 	{
+		// Launcher 4 throws every 3 s for its first 10 s besides its own throws from 2 s on; between 5.5 and 9.5 s
+		// that is the burst's throws at 6 and 9 and its own one at about 8, although launcher 2's burst ended at 5.
 		Round();
-		Play("wait 12");
+		Play("wait 5.4");
+		Vector3 spot = Get<GameHandler>("GameHandler").Launcher[4].positionOfLauncher;
+		var seen = new System.Collections.Generic.HashSet<GameObject>(Engine.scene);
+		int thrown = 0;
+		for (int frame = 0; frame < 120; frame++)
+		{
+			Play("wait 0.0333");
+			thrown += Engine.scene.Count(g => g.layer == 8 && seen.Add(g) && Vector3.Distance(g.transform.position, spot) < 2);
+		}
+		Assert.Equal(3, thrown);
+		Play("wait 2.6");
 		Assert.Contains(Engine.scene, g => g.layer == 8);
 		BallLauncher first = Get<GameHandler>("GameHandler").Launcher[0];
 		Assert.InRange(first.timeInterval, first.minTimeInterval, first.maxTimeInterval - 0.1f);
@@ -144,6 +156,9 @@ public class GameTests
 		Play("wait 8");
 		Assert.Equal(0.5f, Get<Light>("DirectionalLight").intensity);
 		Assert.Equal(1, Get<CubeTrigger>("mouseCapsule").scoreMultiplier);
+		int twoXHits = Get<CubeTrigger>("mouseCapsule").TwoXHitCount;
+		Play("hit 0Ball", "wait 0.1");
+		Assert.Equal(twoXHits, Get<CubeTrigger>("mouseCapsule").TwoXHitCount);
 
 		Play("hit PowerUp_LR", "wait 0.1");
 		Assert.True(O("LLL").activeSelf && O("RRR").activeSelf);
