@@ -160,8 +160,8 @@ namespace UnityEngine
 		internal List<Engine.Routine> routines = new List<Engine.Routine>();
 		internal List<Engine.Routine> repeats = new List<Engine.Routine>();
 
-		public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine, null);
-		public Coroutine StartCoroutine(string methodName, object value) => Engine.Run(this, (IEnumerator)Engine.Send(this, methodName, value), methodName);
+		public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+		public Coroutine StartCoroutine(string methodName, object value) => Engine.Run(this, (IEnumerator)Engine.Send(this, methodName, value));
 		public void StopCoroutine(Coroutine routine) => routines.RemoveAll(r => r == routine);
 		public void StopAllCoroutines() => routines.Clear();
 
@@ -355,9 +355,9 @@ namespace UnityEngine
 				Debug.Log("SendMessage " + name + " has no receiver on " + g.name);
 		}
 
-		internal static Routine Run(MonoBehaviour b, IEnumerator it, string name)
+		internal static Routine Run(MonoBehaviour b, IEnumerator it)
 		{
-			Routine r = new Routine { it = it, name = name };
+			Routine r = new Routine { it = it };
 			b.routines.Add(r);
 			Advance(b, r);
 			return r;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -74,7 +75,7 @@ public class GameTests
 		Round();
 		Play("wait 5.4");
 		Vector3 spot = Get<GameHandler>("GameHandler").Launcher[4].positionOfLauncher;
-		var seen = new System.Collections.Generic.HashSet<GameObject>(Engine.scene);
+		var seen = new HashSet<GameObject>(Engine.scene);
 		int thrown = 0;
 		for (int frame = 0; frame < 120; frame++)
 		{
