@@ -8,7 +8,7 @@ public class GameHandler : MonoBehaviour {
 	public GameObject trailGameobject;
 	public GameObject instance1;
 	public GameObject ColliderCube;
-	public static int j =1;
+	public static int directionZ =1;
 	public Transform cameraTransform;
 	public GameObject targetGameObject;
 	public float destroyInSeconds = 5.0f;
@@ -33,7 +33,7 @@ public class GameHandler : MonoBehaviour {
 
 	IEnumerator ThroughBallDuration(int i, float _duration)
 	{
-		burst[i] = StartCoroutine("Throwball1", i);
+		burst[i] = StartCoroutine("ThrowballBurst", i);
 		yield return new WaitForSeconds(_duration);
 		StopCoroutine(burst[i]);
 	}
@@ -49,9 +49,9 @@ public class GameHandler : MonoBehaviour {
 		instance1 = (GameObject) Instantiate(Launcher[_i].ObjectToLaunch[(Random.Range(0, Launcher[_i].ObjectToLaunch.Length))], Launcher[_i].positionOfLauncher, transform.rotation);
 		if (instance1)
 		{
-			// j flips sign after each throw, so the Z velocity alternates direction. j is static
-			// and shared by all launchers.
-			instance1.rigidbody.velocity = new Vector3(Random.Range(Launcher[_i].minVelocityX, Launcher[_i].maxVelocityX), Launcher[_i].VelocityY, Launcher[_i].VelocityZ * j);
+			// directionZ flips sign after each throw, so the Z velocity alternates direction. It
+			// is static and shared by all launchers.
+			instance1.rigidbody.velocity = new Vector3(Random.Range(Launcher[_i].minVelocityX, Launcher[_i].maxVelocityX), Launcher[_i].VelocityY, Launcher[_i].VelocityZ * directionZ);
 			Destroy(instance1, destroyInSeconds);
 		}
 		yield return new WaitForSeconds(Launcher[_i].timeInterval);
@@ -66,31 +66,31 @@ public class GameHandler : MonoBehaviour {
 			Launcher[_i].timeDamp = (Launcher[_i].maxTimeInterval - Launcher[_i].minTimeInterval) / 60f;
 			Launcher[_i].timeInterval = Launcher[_i].timeInterval - Launcher[_i].timeDamp;
 		}
-		j = -j;
+		directionZ = -directionZ;
 	}
 
-	IEnumerator Throwball1 (int _i) 
+	IEnumerator ThrowballBurst (int _i) 
 	{
 		instance1 = (GameObject) Instantiate(Launcher[_i].ObjectToLaunch[(Random.Range(0, Launcher[_i].ObjectToLaunch.Length))], Launcher[_i].positionOfLauncher, transform.rotation);
 		if (instance1)
 		{
-			instance1.rigidbody.velocity = new Vector3(Random.Range(Launcher[_i].minVelocityX, Launcher[_i].maxVelocityX), Launcher[_i].VelocityY, Launcher[_i].VelocityZ * j);
+			instance1.rigidbody.velocity = new Vector3(Random.Range(Launcher[_i].minVelocityX, Launcher[_i].maxVelocityX), Launcher[_i].VelocityY, Launcher[_i].VelocityZ * directionZ);
 			Destroy(instance1, destroyInSeconds);
 		}
 		yield return new WaitForSeconds(Launcher[_i].maxTimeInterval);
-		burst[_i] = StartCoroutine("Throwball1", _i);
-		j = -j;
+		burst[_i] = StartCoroutine("ThrowballBurst", _i);
+		directionZ = -directionZ;
 	}
 
 	void OnTrailMovement()
 	{
-		Vector3 pos1 = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,camera.nearClipPlane));
+		Vector3 pointerPosition = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,camera.nearClipPlane));
 
 
 		// The pointer is taken at the near clip plane, then X and Y are scaled by 100 and Z is
 		// halved. The trail and the collider share this position.
-		trailGameobject.transform.position = new Vector3(pos1.x * 100,pos1.y * 100,pos1.z/2.0f);
-		ColliderCube.transform.position = new Vector3(pos1.x * 100,pos1.y * 100,pos1.z/2.0f);
+		trailGameobject.transform.position = new Vector3(pointerPosition.x * 100,pointerPosition.y * 100,pointerPosition.z/2.0f);
+		ColliderCube.transform.position = new Vector3(pointerPosition.x * 100,pointerPosition.y * 100,pointerPosition.z/2.0f);
 	}
 	
 	// Update is called once per frame
