@@ -15,10 +15,10 @@ public class ExampleClass : MonoBehaviour
 
 	void LaunchProjectile() 
 	{
-		Ray screenPoint = mainCam.ScreenPointToRay(Input.mousePosition);
+		Ray ray = mainCam.ScreenPointToRay(Input.mousePosition);
 		Rigidbody clone;
 		clone = Instantiate(projectile) as Rigidbody;
-		clone.velocity = screenPoint.direction;
+		clone.velocity = ray.direction;
 	}
 
 	void Example()
